@@ -87,7 +87,7 @@ public class AllLevelsPreviewMaker : MonoBehaviour
             for (int j = 0; j < LEVELS_PER_WIRLD; j++)
             {
                 string previewPath = string.Format("{0}/Resources/Level Preview2/World {1}/Level{2}.png", Application.dataPath, i + 1, j + 1);
-                LevelsCellData levelCellsData =null;
+                LevelsCellData levelCellsData = Newtonsoft.Json.JsonConvert.DeserializeObject<LevelsCellData>(levelsData[i][j]);
                 MakePrewiew(levelCellsData,previewPath);
             }
         }
@@ -110,13 +110,14 @@ public class AllLevelsPreviewMaker : MonoBehaviour
                 colors[i] = levelCellsData.cellsColors[y][i].GetColor();
             }
 
-            // Each column of cell colours is written through the block upload's mip level
-            // argument.
-            texture.SetPixels32(colors, y);
+            // Each column of cell colours is written as a block one pixel wide.
+            texture.SetPixels32(y, 0, 1, height, colors);
         }
 
         texture.Apply(false);
         var bytes = texture.EncodeToPNG();
+        Directory.CreateDirectory(Path.GetDirectoryName(previewPath));
+        File.WriteAllBytes(previewPath, bytes);
         Debug.Log("Saved: " + previewPath);
     }
 }

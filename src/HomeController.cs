@@ -192,9 +192,10 @@ public class HomeController : MonoBehaviour
   {
     if (PlayerController.Instance.CurrentPlayerData.CurrencyQuantity >= CurrentObjectToBuy.Price)
     {
-      // Only currency is removed here; whether the object counts as achieved afterwards depends on
-      // RemoveCurrency or other code.
+      // The price is taken and the object is recorded as bought at its index, so ResetObjects
+      // moves it from the shop into the room.
       PlayerController.Instance.RemoveCurrency(CurrentObjectToBuy.Price);
+      PlayerController.Instance.CurrentPlayerData.PrecastObjectsStates[CurrentObjectToBuy.MyIndex].Achieved = true;
 
       ResetObjects();
       ResetCoinsText();
