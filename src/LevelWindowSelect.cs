@@ -35,6 +35,14 @@ public class LevelWindowSelect : WindowSelect
   public List<GameObject> StarsObject { get { return starsObject; } set { starsObject = value; } }
   public TextMeshProUGUI LevelNameText { get { return levelNameText; } set { levelNameText = value; } }
 
+  /// <summary>
+  /// The tile shows its map level's saved state each time level select opens.
+  /// </summary>
+  private void OnEnable()
+  {
+    Initialize(MapLevel);
+  }
+
   public void Initialize(MapLevel mapLevel)
   {
     MapLevel = mapLevel;

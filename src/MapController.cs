@@ -32,6 +32,9 @@ public class MapController : MonoBehaviour
 
   [SerializeField]
   private BackgroundController bakcgroundImage;
+  [Space]
+  [SerializeField]
+  private List<MapEvent> mapEvents;
 
   private Dictionary<int, List<Sprite>> imagesFromResources = new Dictionary<int, List<Sprite>>();
 
@@ -44,6 +47,7 @@ public class MapController : MonoBehaviour
   public PagesSwitcher PageSwitcher { get { return pagesSwitcher; } set { pagesSwitcher = value; } }
   public int CountLvlsInPage { get { return countLvlsInPage; } set { countLvlsInPage = value; } }
   public BackgroundController BackgroundImage { get { return bakcgroundImage; } set { bakcgroundImage = value; } }
+  public List<MapEvent> MapEvents { get { return mapEvents; } set { mapEvents = value; } }
   public Dictionary<int, List<Sprite>> ImagesFromResources { get { return imagesFromResources; } set { imagesFromResources = value; } }
 
   private void Awake()
@@ -68,6 +72,12 @@ public class MapController : MonoBehaviour
     if (PlayerController.Instance != null)
     {
       var tutorialState = PlayerController.Instance.GetTutorialStates(1).Achieved;
+    }
+
+    // Each one-time map event fires here once its level has stars.
+    for (int i = 0; i < MapEvents.Count; i++)
+    {
+      MapEvents[i].Intialize();
     }
 
     DialogsController.Instance.Initialize();
