@@ -58,7 +58,8 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Runs one frame, then more until nothing is loading.
+    /// Runs one frame, then more until nothing is loading, then one more so that what a load made
+    /// has started.
     /// </summary>
     public static void Settle()
     {
@@ -67,6 +68,7 @@ public static class GameHost
         {
             EngineLoop.Frame();
         }
+        EngineLoop.Frame();
     }
 
     /// <summary>
@@ -99,9 +101,12 @@ public static class GameHost
         Type type = typeof(Game).Assembly.GetTypes().FirstOrDefault(t => t.FullName == typeName)
                     ?? typeof(Game).Assembly.GetTypes().First(t => t.Name == typeName);
         Object target = Object.FindObjectsOfType(type)[index];
-        MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1));
-        object[] arguments = argument == null ? new object[0] : new[] { Convert(argument, method.GetParameters()[0].ParameterType) };
+        // Of the overloads, the first whose parameter takes the argument is called.
+        var calls = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1))
+            .Select(m => (method: m, arguments: argument == null ? new object[0] : new[] { Convert(argument, m.GetParameters()[0].ParameterType) }))
+            .Where(call => !call.arguments.Contains(Unconvertible));
+        var (method, arguments) = calls.First();
         try
         {
             method.Invoke(target, arguments);
@@ -112,10 +117,19 @@ public static class GameHost
         }
     }
 
+    private static readonly object Unconvertible = new object();
+
     private static object Convert(string value, Type type)
     {
-        if (type.IsEnum) return Enum.Parse(type, value, true);
-        return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+        try
+        {
+            if (type.IsEnum) return Enum.Parse(type, value, true);
+            return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+        catch (Exception exception) when (exception is FormatException || exception is InvalidCastException || exception is ArgumentException)
+        {
+            return Unconvertible;
+        }
     }
 
     /// <summary>

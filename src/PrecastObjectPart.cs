@@ -244,8 +244,10 @@ public class PrecastObjectPart : MonoBehaviour
                 IsFixed = true;
                 transform.localPosition = FinishPosition;
                 AudioController.PlaySound(AudioKey.ColorComplete);
-                // Only a successful snap is saved to the player data.
+                // Only a successful snap is saved to the player data; the object then checks
+                // whether this was its last part.
                 PlayerController.Instance.SetPrecastObjectPartState(Id, true);
+                PrecastObject.Check();
             }
             else
             {

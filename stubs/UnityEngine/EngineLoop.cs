@@ -50,6 +50,7 @@ namespace UnityEngine
             PendingLoad = null; Building = false; QuitRequested = false;
             KeysDown.Clear(); MouseButtonsDown.Clear(); MouseButtonsUp.Clear(); MousePosition = Vector3.zero;
             Time.time = 0; Time.frameCount = 0;
+            Screen.SetResolution(1366, 768, true);
             SceneManager.Clear();
             PlayerPrefs.Clear();
             Random.Seed(0);
