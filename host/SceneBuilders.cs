@@ -286,6 +286,8 @@ public static class SceneBuilders
         gameplay.CellTextures.AddRange(Art("Cell Texture", 2));
 
         var tutorial = Add<TutorialController>("Tutorial");
+        UnityEngine.Object.Destroy(tutorial.CurrentPage.gameObject);
+        tutorial.CurrentPage = null;
         var page = Add<TutorialPage>("Tutorial 1", tutorial.transform, false);
         page.PageLevel = 1;
         page.Id = 1;

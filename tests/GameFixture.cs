@@ -28,7 +28,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Directory.SetCurrentDirectory(Path.GetTempPath());
-        Directory.Delete(Folder, true);
+        if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
     }
 
     protected string Persistent => Path.Combine(Folder, "persistent");
