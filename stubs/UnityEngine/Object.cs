@@ -314,7 +314,7 @@ namespace UnityEngine
         internal static bool IsSerializableClass(Type type)
         {
             return type.IsClass && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
-                   && (type.IsSerializable || type.IsDefined(typeof(SerializableAttribute), false)) && type != typeof(string);
+                   && type.IsDefined(typeof(SerializableAttribute), false) && type != typeof(string);
         }
 
         /// <summary>
