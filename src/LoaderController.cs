@@ -55,14 +55,14 @@ public class LoaderController : MonoBehaviour
 
     // A service that reports ready synchronously inside Initialize calls Ready while the others
     // are still false, which has no effect.
+    // The strings are read once Game has set the language and before Options shows any of them.
     splashScreen.Initialize();
     game.Initialize();
+    Localizator.Initialize();
     playerController.Initialize();
     options.Initialize();
     audio.Initialize();
     loadingScreen.Initialize();
-
-    Localizator.Initialize();
   }
 
   private void Ready()

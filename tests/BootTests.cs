@@ -8,7 +8,7 @@ public class BootTests : GameTest
     [Fact]
     public void SplashScreensShowInTurnThenTheLoadingScreenLoadsTitle()
     {
-        GameHost.Start(Persistent);
+        Start();
         var splash = Find<SplashScreenController>();
         Assert.True(splash.SplashScreenObjects[0].activeSelf);
 
@@ -36,7 +36,7 @@ public class BootTests : GameTest
         Directory.CreateDirectory(Path.Combine(Folder, "logo"));
         File.WriteAllBytes(Path.Combine(Folder, "logo", "1.png"), new Texture2D(12, 7).EncodeToPNG());
 
-        GameHost.Start(Persistent, assets);
+        Start(assets);
         EngineLoop.Frame();
 
         var splash = Find<SplashScreenController>();
@@ -138,6 +138,7 @@ public class OptionsTests : GameTest
         Boot();
         Assert.Equal((0.7f, 0.3f, false, Difficulty.Advenced, 1, false),
                      (Player.MusicVolume, Player.SoundVolume, Player.IsCustomCursor, Player.DifficultyMode, Player.SelectedTextureIndex, Player.IsFullscreen));
+        Assert.Equal("Advanced: no numbers are marked for you.", Options.Instance.DifficultyDiscriptionText.text);
     }
 
     [Fact]

@@ -16,15 +16,6 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string Folder = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
 
-    protected GameTest()
-    {
-        // The game's statics outlive a scene, as they would outlive nothing in a new process.
-        Game.AnyWindowActive = false;
-        Game.LastChoosedWorld = 0;
-        HomeController.EnableLastLevelPage = false;
-        ScenesController.LastActiveScene = null;
-    }
-
     public void Dispose()
     {
         Directory.SetCurrentDirectory(Path.GetTempPath());
@@ -48,9 +39,22 @@ public abstract class GameTest : IDisposable
         return target;
     }
 
+    /// <summary>
+    /// Loads the Loader scene as a new process would, with the game's statics cleared.
+    /// </summary>
+    protected void Start(string dataPath = null)
+    {
+        Game.AnyWindowActive = false;
+        Game.LastChoosedWorld = 0;
+        HomeController.EnableLastLevelPage = false;
+        ScenesController.LastActiveScene = null;
+        Localizator.Text = new System.Collections.Generic.Dictionary<string, string>();
+        GameHost.Start(Persistent, dataPath);
+    }
+
     protected void Boot(string dataPath = null)
     {
-        GameHost.Start(Persistent, dataPath);
+        Start(dataPath);
         GameHost.Boot();
     }
 
