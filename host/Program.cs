@@ -15,7 +15,14 @@ string line;
 while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
 {
     if (line.Trim() == "" || line.StartsWith("#")) continue;
-    GameHost.Execute(line);
+    try
+    {
+        GameHost.Execute(line);
+    }
+    catch (Exception exception)
+    {
+        Console.WriteLine("! " + line + ": " + exception.Message);
+    }
     GameHost.Settle();
     Show(line);
 }

@@ -63,6 +63,13 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            // A scene whose activation was allowed in an earlier frame loads first.
+            foreach (var operation in AsyncLoads.Where(o => o.allowSceneActivation).ToList())
+            {
+                AsyncLoads.Remove(operation);
+                SceneManager.Load(operation.sceneName);
+                operation.progress = 1f;
+            }
             foreach (var behaviour in Behaviours.ToList().Where(b => !b.destroyed && b.awoken && !b.started && b.isActiveAndEnabled))
             {
                 behaviour.started = true;
@@ -92,12 +99,6 @@ namespace UnityEngine
                 string name = PendingLoad;
                 PendingLoad = null;
                 SceneManager.Load(name);
-            }
-            foreach (var operation in AsyncLoads.Where(o => o.allowSceneActivation).ToList())
-            {
-                AsyncLoads.Remove(operation);
-                SceneManager.Load(operation.sceneName);
-                operation.progress = 1f;
             }
             KeysDown.Clear(); MouseButtonsDown.Clear(); MouseButtonsUp.Clear();
             Time.time += Time.deltaTime;
