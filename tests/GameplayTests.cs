@@ -153,9 +153,7 @@ public class PreviewTests : GameTest
     [Fact]
     public void SpaceSavesAPreviewOfTheFinishedLevel()
     {
-        string assets = CopyAssets();
-        Directory.CreateDirectory(Path.Combine(assets, "Resources/Level Preview/World 1"));
-        ToMap(assets);
+        ToMap(CopyAssets());
         PlayLevelOne(0);
         Do("key Space");
         var preview = Resources.Load<Texture2D>("Level Preview/World 1/Level 1");
