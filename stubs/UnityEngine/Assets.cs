@@ -80,11 +80,6 @@ namespace UnityEngine
 
         public Color32[] GetPixels32() => (Color32[])pixels.Clone();
 
-        public void SetPixels32(Color32[] colors, int miplevel = 0)
-        {
-            if (miplevel == 0) Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
-        }
-
         public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors, int miplevel = 0)
         {
             for (int j = 0; j < blockHeight; j++)

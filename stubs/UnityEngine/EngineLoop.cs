@@ -242,10 +242,6 @@ namespace UnityEngine
 
         public Transform root => parentTransform is null ? this : parentTransform.root;
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         public void SetParent(Transform parent) => SetParent(parent, true);
 
         public void SetParent(Transform parent, bool worldPositionStays)

@@ -217,15 +217,9 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current => null;
-
-        public bool MoveNext() => keepWaiting;
-
-        public void Reset() { }
     }
 
     /// <summary>

@@ -136,7 +136,7 @@ namespace UnityEngine
         public static float deltaTime => 0.02f;
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, A = 97 }
+    public enum KeyCode { None = 0, Space = 32 }
 
     public static class Input
     {

@@ -96,7 +96,6 @@ namespace UnityEngine.UI
 
         public UnityEvent<string> onValueChanged { get; set; } = new UnityEvent<string>();
         public int caretPosition { get; set; }
-        public bool isFocused { get; private set; }
 
         public string text
         {
@@ -104,7 +103,7 @@ namespace UnityEngine.UI
             set { if (current != value) { current = value ?? ""; onValueChanged.Invoke(current); } }
         }
 
-        public void ActivateInputField() => isFocused = true;
+        public void ActivateInputField() { }
     }
 
     public class ScrollRect : MonoBehaviour
