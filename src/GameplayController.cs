@@ -137,7 +137,7 @@ public class GameplayController : MonoBehaviour
     /// <summary>
     /// The lengths of the runs of one colour in a line or column, for example "2 1".
     /// </summary>
-    public static string GetNumbers(List<Cell> row)
+    private static string GetNumbers(List<Cell> row)
     {
         List<string> numbers = new List<string>();
         int run = 0;
