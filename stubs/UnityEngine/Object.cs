@@ -376,8 +376,6 @@ namespace UnityEngine
                 }
             }
             EngineLoop.Building = building;
-            copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localScale = source.transform.localScale;
             if (!building && copy.activeInHierarchy)
             {
                 EngineLoop.ActivationChanged(copy, false);
@@ -394,9 +392,9 @@ namespace UnityEngine
             if (parent != null)
             {
                 copy.transform.SetParent(parent, false);
-                copy.transform.localPosition = source.transform.localPosition;
-                copy.transform.localScale = source.transform.localScale;
             }
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localScale = source.transform.localScale;
             ((RectTransform)copy.transform).sizeDelta = ((RectTransform)source.transform).sizeDelta;
             foreach (var component in source.components.Where(c => !(c is Transform)))
             {
