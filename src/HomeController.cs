@@ -192,10 +192,10 @@ public class HomeController : MonoBehaviour
   {
     if (PlayerController.Instance.CurrentPlayerData.CurrencyQuantity >= CurrentObjectToBuy.Price)
     {
-      // The price is taken and the object is recorded as bought at its index, so ResetObjects
-      // moves it from the shop into the room.
-      PlayerController.Instance.RemoveCurrency(CurrentObjectToBuy.Price);
+      // The object is recorded as bought at its index before RemoveCurrency saves, so the purchase
+      // is saved with the price and ResetObjects moves it from the shop into the room.
       PlayerController.Instance.CurrentPlayerData.PrecastObjectsStates[CurrentObjectToBuy.MyIndex].Achieved = true;
+      PlayerController.Instance.RemoveCurrency(CurrentObjectToBuy.Price);
 
       ResetObjects();
       ResetCoinsText();
@@ -246,6 +246,9 @@ public class HomeController : MonoBehaviour
     {
       // The localization key is built from the world id, for example "world_2_name".
       WorldSelectedNameText.text = Localizator.GetText("world_" + PlayerController.Instance.CurrentPlayerData.CurrentWorld + "_name");
+
+      // The map's levels load the named world, so the level tiles show its saved state.
+      MapController.Instance.SetWorldId(PlayerController.Instance.CurrentPlayerData.CurrentWorld);
     }
 
     LevelSelectObject.SetActive(value);

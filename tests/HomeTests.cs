@@ -32,6 +32,11 @@ public class HomeTests : GameTest
         Assert.Equal(0.5f, home.Objects[1].MainImage.color.a);
         Do("HomeObject[1].MouseExit");
         Assert.False(home.Objects[1].MainObject.activeSelf);
+
+        Boot();
+        Do("TitleController.Play");
+        Assert.Equal("2", HomeController.Instance.CoinsText.text);
+        Assert.True(HomeController.Instance.Objects[0].MainObject.activeSelf);
     }
 
     [Fact]
@@ -40,7 +45,7 @@ public class HomeTests : GameTest
         ToMap();
         var home = HomeController.Instance;
         PlayerController.Instance.SetLevelState(1, 2, true, true, 2);
-        Do("MapController.SetWorldId 1", "WorldWindowSelect[1].OnMouseUp");
+        Do("WorldWindowSelect[1].OnMouseUp");
         Assert.False(home.LevelSelectObject.activeSelf);
         Assert.True(Find<WorldWindowSelect>(1).LockObjects[0].activeSelf);
 
