@@ -149,6 +149,7 @@ public static class SceneBuilders
             Set(background, "_currentWorldBackgrounds", Art("World " + world + " Background", world == 5 ? 1 : 3));
             worldBackgrounds.Add(background);
         }
+        map.PageSwitcher.WorldBackground = worldBackground;
 
         var dialogs = Add<DialogsController>("Dialogs");
         Hide(dialogs.BackgroundImage.gameObject);
@@ -321,7 +322,8 @@ public static class SceneBuilders
     /// <summary>
     /// A GameObject with one component, whose empty serialized references are given objects as the
     /// scene file would: the given objects where their type fits, else GameObjects and components
-    /// as children, and sprites as blank art.
+    /// as children (the game's own components for the top component's fields only), and sprites as
+    /// blank art.
     /// </summary>
     public static T Add<T>(string name, Transform parent = null, bool active = true, params Component[] given) where T : Component
     {
@@ -344,7 +346,7 @@ public static class SceneBuilders
                 else if (fieldType == typeof(GameObject)) field.SetValue(component, Child(child, gameObject.transform));
                 else if (typeof(Transform).IsAssignableFrom(fieldType)) field.SetValue(component, Child(child, gameObject.transform).transform);
                 else if (fieldType == typeof(Sprite)) field.SetValue(component, Art(child));
-                else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract && depth > 0)
+                else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract && depth > (fieldType.Namespace == null ? 1 : 0))
                     field.SetValue(component, Add(fieldType, child, gameObject.transform, true, depth - 1));
             }
         }

@@ -18,6 +18,8 @@ public class PagesSwitcher : MonoBehaviour
     private int currentPage;
     [SerializeField]
     private int maxPages;
+    [SerializeField]
+    private WorldBackgroundController worldBackground;
 
     public Transform Content { get { return content; } set { content = value; } }
     public Vector3 StartPosition { get { return startPosition; } set { startPosition = value; } }
@@ -25,6 +27,7 @@ public class PagesSwitcher : MonoBehaviour
     public float Speed { get { return speed; } set { speed = value; } }
     public int CurrentPage { get { return currentPage; } set { currentPage = value; } }
     public int MaxPages { get { return maxPages; } set { maxPages = value; } }
+    public WorldBackgroundController WorldBackground { get { return worldBackground; } set { worldBackground = value; } }
 
     public Vector3 PagePosition => StartPosition + Step * CurrentPage;
 
@@ -42,12 +45,25 @@ public class PagesSwitcher : MonoBehaviour
 
         StopAllCoroutines();
         StartCoroutine(MoveToPage());
+        SetWorldBackground();
     }
 
     public void SetPageStatic()
     {
         StopAllCoroutines();
         Content.localPosition = PagePosition;
+        SetWorldBackground();
+    }
+
+    /// <summary>
+    /// The map's switcher shows the chosen world's background for the page; Home's have none.
+    /// </summary>
+    private void SetWorldBackground()
+    {
+        if (WorldBackground != null)
+        {
+            WorldBackground.SetBackground(Game.LastChoosedWorld, CurrentPage);
+        }
     }
 
     public void NextPage()

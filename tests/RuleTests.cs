@@ -73,11 +73,14 @@ public class RuleTests : GameTest
         string text = "";
         int position = 0;
         var digits = UnityEngine.ScriptableObject.CreateInstance<TMP_DigitValidator>();
-        Assert.Equal('7', digits.Validate(ref text, ref position, '7'));
-        Assert.Equal((char)0, digits.Validate(ref text, ref position, 'x'));
-        Assert.Equal(1, position);
+        foreach (var key in "4x27")
+        {
+            Assert.Equal(char.IsDigit(key) ? key : (char)0, digits.Validate(ref text, ref position, key));
+        }
+        Assert.Equal(("427", 3), (text, position));
 
         var phone = UnityEngine.ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>();
+        text = "";
         position = 0;
         foreach (var digit in "55512345678")
         {

@@ -75,8 +75,8 @@ public class BackgroundTests : GameTest
 
         var world = Find<WorldBackgroundController>();
         var image = world.transform.Find("targetImage").GetComponent<Image>();
-        world.SetBackground(2, 4);
-        Assert.Equal("World 2 Background 2", image.sprite.name);
+        Do("MapController.SetWorldId 1", "PagesSwitcher.LastPage");
+        Assert.Equal("World 1 Background 2", image.sprite.name);
         var rotation = Enumerable.Range(0, 4).Select(i => { world.SetBackground(1); return image.sprite.name.Last(); });
         Assert.Equal("1231", string.Concat(rotation));
 

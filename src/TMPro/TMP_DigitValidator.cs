@@ -12,7 +12,9 @@ namespace TMPro
             // Check if input character is a numeric character.
             if (ch >= '0' && ch <= '9')
             {
-                // If input is valid, we increment caret position and return the validated character.
+                // If input is valid, we write it at the caret, increment caret position and return
+                // the validated character.
+                text = text.Insert(pos, ch.ToString());
                 pos += 1;
                 return ch;
             }
