@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -73,7 +74,9 @@ public static class GameHost
 
     /// <summary>
     /// "Type.Method [argument]" or "Type[n].Method [argument]" calls the method on the first (or
-    /// n-th) active object of that type; "wait S" runs S seconds; "key K" presses a key a frame.
+    /// n-th) active object of that type; "wait S" runs S seconds; "key K" presses a key a frame;
+    /// "mouse X Y" puts the pointer at a screen point; "click" presses the left button for a frame
+    /// and releases it on the next; "activate NAME" sets the scene object of that name active.
     /// </summary>
     public static void Execute(string line)
     {
@@ -89,6 +92,24 @@ public static class GameHost
             EngineLoop.KeysDown.Add(Enum.Parse<KeyCode>(argument, true));
             return;
         }
+        if (words[0] == "mouse")
+        {
+            float[] point = argument.Split(' ').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            EngineLoop.MousePosition = new Vector3(point[0], point[1], 0);
+            return;
+        }
+        if (words[0] == "click")
+        {
+            EngineLoop.MouseButtonsDown.Add(0);
+            EngineLoop.Frame();
+            EngineLoop.MouseButtonsUp.Add(0);
+            return;
+        }
+        if (words[0] == "activate")
+        {
+            SceneObject(argument).SetActive(true);
+            return;
+        }
         int dot = words[0].LastIndexOf('.');
         string typeName = words[0].Substring(0, dot), methodName = words[0].Substring(dot + 1);
         int index = 0;
@@ -101,11 +122,14 @@ public static class GameHost
         Type type = typeof(Game).Assembly.GetTypes().FirstOrDefault(t => t.FullName == typeName)
                     ?? typeof(Game).Assembly.GetTypes().First(t => t.Name == typeName);
         Object target = Object.FindObjectsOfType(type)[index];
-        // Of the overloads, the first whose parameter takes the argument is called.
+        // Of the overloads, one whose parameter takes the argument is called, a string one last; a
+        // pointer event handler with no argument gets a new event, as the event system gives it.
         var calls = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1))
-            .Select(m => (method: m, arguments: argument == null ? new object[0] : new[] { Convert(argument, m.GetParameters()[0].ParameterType) }))
-            .Where(call => !call.arguments.Contains(Unconvertible));
+            .Where(m => m.Name == methodName && m.GetParameters().Length == (argument == null && !IsPointerHandler(m) ? 0 : 1))
+            .Select(m => (method: m, arguments: m.GetParameters().Length == 0 ? new object[0]
+                : new[] { argument == null ? new PointerEventData(null) : Convert(argument, m.GetParameters()[0].ParameterType) }))
+            .Where(call => !call.arguments.Contains(Unconvertible))
+            .OrderBy(call => call.method.GetParameters().Any(p => p.ParameterType == typeof(string)));
         var (method, arguments) = calls.First();
         try
         {
@@ -119,10 +143,20 @@ public static class GameHost
 
     private static readonly object Unconvertible = new object();
 
+    private static bool IsPointerHandler(MethodInfo method) =>
+        method.GetParameters().Length == 1 && method.GetParameters()[0].ParameterType == typeof(PointerEventData);
+
+    private static GameObject SceneObject(string name) => Object.FindObjectsOfType<GameObject>(true).FirstOrDefault(g => g.name == name);
+
+    /// <summary>
+    /// A number, text, enum name, or the name of a scene object for a GameObject or component.
+    /// </summary>
     private static object Convert(string value, Type type)
     {
         try
         {
+            if (type == typeof(GameObject)) return SceneObject(value) ?? Unconvertible;
+            if (typeof(Component).IsAssignableFrom(type)) return (object)SceneObject(value)?.GetComponent(type) ?? Unconvertible;
             if (type.IsEnum) return Enum.Parse(type, value, true);
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }

@@ -58,6 +58,15 @@ public static class SceneBuilders
             player.PlayersBorders.Add(Add<Image>("Border " + i, button.transform));
         }
         player.PlayerNameInputField.onValueChanged.AddListener(player.PlayerNameInputFieldChange);
+        foreach (var button in new[] { player.PlayerCreateButton, player.PlayerDeleteButton, player.PlayerCreateWindowButton, player.PlayerCancelCreateWindowButton })
+        {
+            foreach (var part in new[] { "Frame", "Label" })
+            {
+                var image = Add<Image>(part, button.transform);
+                string art = button.name + " " + part;
+                button.DataButttonsState.Add(new DataButtonState { Image = image, Normal = Art(art + " Normal"), Hover = Art(art + " Hover"), Pressed = Art(art + " Pressed"), Disable = Art(art + " Disable") });
+            }
+        }
 
         var options = Add<Options>("Options");
         Hide(options.OptionsWindow, options.AuthorsWindow, options.DifficultyWindow);

@@ -80,7 +80,7 @@ public class ProfileTests : GameTest
         Assert.Equal(new[] { 1, 1, 4, 16, 20, 2 }, new[] { Player.ComicsStates, Player.DialogsShowedStates, Player.PrecastObjectsStates,
             Player.PrecastObjectsPartsStates, Player.OtherEvents, Player.TutorialStates }.Select(l => l.Count));
 
-        Do("PlayerController.CreatePlayer Bob", "PlayerController.SelectPlayer Anna", "PlayerController.DeletePlayer");
+        Do("PlayerController.CreatePlayer Bob", "PlayerController.SelectPlayer 0", "PlayerController.DeletePlayer");
         Assert.Equal("Bob", Player.Name);
         Assert.Equal(new[] { "Bob" }, players.Players.Select(p => p.Name));
 
@@ -164,8 +164,7 @@ public class TitleTests : GameTest
         Assert.Equal("Welcome, Anna!", title.WelcomeText.text);
 
         var mover = Find<TitleObjectMover>();
-        EngineLoop.MousePosition = new Vector3(1366, 768, 0);
-        EngineLoop.Run(2f);
+        Do("mouse 1366 768", "wait 2");
         Assert.Equal(new Vector3(3f, 2.5f, 0), mover.BackObject.transform.localPosition);
 
         Do("TitleController.EnableExitWindow true");

@@ -95,8 +95,7 @@ public class GameplayTests : GameTest
         Do("LevelBackgroundController.SetBackground");
         Assert.Equal("Level Background 2", background.sprite.name);
 
-        var pause = Object.FindObjectsOfType<WindowPause>(true).Single();
-        pause.gameObject.SetActive(true);
+        Do("activate Pause");
         Assert.True(Game.AnyWindowActive);
         Assert.False(AudioController.Instance.Track.isPlaying);
         Do("GameplayController.SelectColor 1", "Cell[0].OnMouseDown");
@@ -125,10 +124,7 @@ public class TutorialTests : GameTest
         Assert.True(page.gameObject.activeSelf && PlayerController.Instance.GetTutorialStates(1).Achieved);
         Assert.True(page.PageSteps[0].gameObject.activeSelf);
 
-        EngineLoop.MouseButtonsDown.Add(0);
-        EngineLoop.Frame();
-        EngineLoop.MouseButtonsUp.Add(0);
-        EngineLoop.Frame();
+        Do("click");
         Assert.Equal((false, true), (page.PageSteps[0].gameObject.activeSelf, page.PageSteps[1].gameObject.activeSelf));
 
         Do("GameplayController.SelectColor 0", "Cell[0].OnMouseDown");
@@ -167,7 +163,7 @@ public class PreviewTests : GameTest
         Directory.SetCurrentDirectory(Folder);
         ToMap(assets);
         Do("MapController.LoadMaxOpenLevel");
-        Object.FindObjectsOfType<AllLevelsPreviewMaker>(true).Single().gameObject.SetActive(true);
+        Do("activate All Levels Preview Maker");
 
         Assert.Equal(150, Directory.GetFiles(Path.Combine(assets, "Resources/Level Preview2"), "*.png", SearchOption.AllDirectories).Length);
         var pixels = Resources.Load<Texture2D>("Level Preview2/World 1/Level1").GetPixels32();

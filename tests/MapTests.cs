@@ -63,12 +63,9 @@ public class MapTests : GameTest
         Assert.True(dialogs.SkipButtonObject.activeSelf && dialogs.BackgroundImage.gameObject.activeSelf);
 
         // The click stays locked for the step's lock time.
-        EngineLoop.MouseButtonsUp.Add(0);
-        EngineLoop.Frame();
+        Do("click");
         Assert.Equal(0, dialogs.CurrentPage.CurrentStep);
-        EngineLoop.Run(1f);
-        EngineLoop.MouseButtonsUp.Add(0);
-        EngineLoop.Frame();
+        Do("wait 1", "click");
         Assert.Equal("Paint the pictures to rebuild the house.", dialogs.DialogText.text);
         Assert.True(dialogs.CharactersEmoji[1].CharacterEmotions[1].CharacterEmotions.activeSelf);
 
@@ -157,10 +154,6 @@ public class PrecastObjectTests : GameTest
 
     private static void Drag(PrecastObjectPart part, Vector3 to)
     {
-        EngineLoop.MousePosition = part.transform.position;
-        Do("PrecastObjectPart.OnMouseDown");
-        EngineLoop.MousePosition = to;
-        EngineLoop.Frame();
-        Do("PrecastObjectPart.OnMouseUp");
+        Do($"mouse {part.transform.position.x} {part.transform.position.y}", "PrecastObjectPart.OnMouseDown", $"mouse {to.x} {to.y}", "PrecastObjectPart.OnMouseUp");
     }
 }
