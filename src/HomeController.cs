@@ -136,7 +136,7 @@ public class HomeController : MonoBehaviour
   {
     var count = 0;
 
-    for (int i = 0; i < Objects.Count; i++)
+    for (int i = 0; i < PlayerController.Instance.CurrentPlayerData.PrecastObjectsStates.Count; i++)
     {
       if (!PlayerController.Instance.CurrentPlayerData.PrecastObjectsStates[i].Achieved)
       {

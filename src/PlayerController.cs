@@ -223,11 +223,18 @@ public partial class PlayerController : MonoBehaviour
     {
         DataContractJsonSerializer formatter = new DataContractJsonSerializer(typeof(List<PlayerData>));
 
-        using(FileStream fileStream = new FileStream(Application.persistentDataPath + "/Players", FileMode.Open, FileAccess.Read))
+        try
         {
-            // The file is read as a JSON list of PlayerData. A malformed file throws here, because
-            // unlike SaveData this method has no try/catch.
-            Players = (List<PlayerData>)formatter.ReadObject(fileStream);
+            using(FileStream fileStream = new FileStream(Application.persistentDataPath + "/Players", FileMode.Open, FileAccess.Read))
+            {
+                // The file is read as a JSON list of PlayerData. A malformed file is only logged, as
+                // in SaveData, and leaves the profile list as it was.
+                Players = (List<PlayerData>)formatter.ReadObject(fileStream);
+            }
+        }
+        catch(Exception e)
+        {
+            Debug.LogError(e.Message);
         }
 
         // The first profile marked IsSelected becomes current. When none is marked,

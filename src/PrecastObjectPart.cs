@@ -172,9 +172,9 @@ public class PrecastObjectPart : MonoBehaviour
 
     public bool IsActive(int lastOpenWorldId, int lastOpenLevelId)
     {
-        // The two bounds are compared separately. Example: passing world 3 and level 2 for a part
-        // needing world 2, level 5 gives false, because 2 < 5 even though the world is later.
-        return (lastOpenWorldId >= WorldIdToAvailable && lastOpenLevelId >= LevelIdToAvailable);
+        // The level counts only within the part's own world. Example: passing world 3 and level 2
+        // for a part needing world 2, level 5 gives true, because the world is later.
+        return (lastOpenWorldId > WorldIdToAvailable || (lastOpenWorldId == WorldIdToAvailable && lastOpenLevelId >= LevelIdToAvailable));
     }
 
     private void Update()

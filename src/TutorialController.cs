@@ -121,6 +121,12 @@ public class TutorialController : MonoBehaviour
         tutorialPage.gameObject.SetActive(true);
         CurrentPage = tutorialPage;
 
+        // A page that already ran to its end starts again at its first step.
+        if (tutorialPage.CurrentStep >= tutorialPage.PageSteps.Count)
+        {
+            tutorialPage.Reset();
+        }
+
         PlayerController.Instance.SetTutorialState(tutorialPage.Id, true);
         PlayerController.Instance.SaveData();
     }
@@ -131,6 +137,7 @@ public class TutorialController : MonoBehaviour
         {
             return;
         }
+        this.CurrentPage.CurrentStep = this.CurrentPage.PageSteps.Count;
         this.CurrentPage.gameObject.SetActive(false);
     }
 
@@ -138,6 +145,7 @@ public class TutorialController : MonoBehaviour
     {
         if (this.CurrentPage.Id == tutorialId && this.CurrentPage.gameObject.activeSelf)
         {
+            this.CurrentPage.CurrentStep = this.CurrentPage.PageSteps.Count;
             this.CurrentPage.gameObject.SetActive(false);
         }
     }

@@ -115,14 +115,6 @@ public class TutorialStep : MonoBehaviour
 
         CurrentNoActionTime = 0;
         OnMouseButtonDown = false;
-
-        // The monitor coroutines start only once in Start, so re-enabling the step later does not
-        // restart them.
-        if (CellsToMonitor.Count > 0)
-            StartCoroutine(Monitor());
-
-        if (PrecastObjectParts.Count > 0)
-            StartCoroutine(MonitorPrecastObjectParts());
     }
 
     // Update is called once per frame
@@ -178,6 +170,13 @@ public class TutorialStep : MonoBehaviour
 
         CurrentNoActionTime = 0;
         OnMouseButtonDown = false;
+
+        // Disabling the step stops its coroutines, so the monitors start again on each enable.
+        if (CellsToMonitor.Count > 0)
+            StartCoroutine(Monitor());
+
+        if (PrecastObjectParts.Count > 0)
+            StartCoroutine(MonitorPrecastObjectParts());
     }
 
     private void OnDisable()
@@ -207,7 +206,7 @@ public class TutorialStep : MonoBehaviour
                 }
             }
 
-            // An empty list would fire immediately, but Start only runs this when the list is
+            // An empty list would fire immediately, but OnEnable only runs this when the list is
             // non-empty.
             if (counter == PrecastObjectParts.Count)
             {

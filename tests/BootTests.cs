@@ -87,6 +87,12 @@ public class ProfileTests : GameTest
         Boot();
         Assert.Equal("Bob", PlayerController.Instance.CurrentPlayerData.Name);
         Assert.False(PlayerController.Instance.CreatePlayerWindow.activeSelf);
+
+        // A cut-off profiles file starts as if there were none.
+        File.WriteAllText(Path.Combine(Persistent, "Players"), "[{\"Name\":\"Bo");
+        Boot();
+        Assert.Equal(Scenes.Title, Scene);
+        Assert.True(PlayerController.Instance.CreatePlayerWindow.activeSelf);
     }
 
     [Fact]

@@ -127,12 +127,16 @@ public class TutorialTests : GameTest
         Do("click");
         Assert.Equal((false, true), (page.PageSteps[0].gameObject.activeSelf, page.PageSteps[1].gameObject.activeSelf));
 
+        // After a reset the paint step comes back and still watches its cell.
+        Do("TutorialController.Reset", "click");
+        Assert.True(page.PageSteps[1].gameObject.activeSelf);
         Do("GameplayController.SelectColor 0", "Cell[0].OnMouseDown");
         Assert.False(page.gameObject.activeSelf);
         Assert.False(tutorial.TutorialIsActive());
 
+        // A page played again after its end starts at its first step.
         Do("TutorialController.PlayTutorial 1");
-        Assert.True(page.gameObject.activeSelf);
+        Assert.True(page.PageSteps[0].gameObject.activeSelf);
         Do("TutorialController.Skip");
         Assert.False(page.gameObject.activeSelf);
 

@@ -17,6 +17,8 @@ public class HomeTests : GameTest
         Assert.True(home.NoCoinsWindow.activeSelf);
         Assert.False(home.WantToBuyWindow.activeSelf);
 
+        // Objects may hold more entries than the saved states.
+        home.Objects.Add(home.Objects[3]);
         PlayerController.Instance.AddCurrency(5);
         Do("HomeController.EnableNoCoinsWindow false", "HomeObject.Open", "HomeController.OpenObject");
         Assert.Equal("2", home.CoinsText.text);

@@ -129,6 +129,9 @@ public class PrecastObjectTests : GameTest
         ToMap();
         for (int level = 1; level <= 8; level++) PlayerController.Instance.SetLevelState(1, level, true, true, 3);
         for (int id = 2; id <= 8; id++) PlayerController.Instance.SetPrecastObjectPartState(id, true);
+        // Progress in world 2 at its level 1 keeps world 1's parts up to level 8 available.
+        PlayerController.Instance.SetWorldState(2, true);
+        PlayerController.Instance.SetLevelState(2, 1, true, true, 3);
         Do("MapController.ReloadScene");
         var array = Find<PrecastObjectArray>();
         var reveal = Object.FindObjectsOfType<GameObject>().Where(g => g.name.EndsWith("Reveal")).Select(g => g.name);
@@ -136,6 +139,7 @@ public class PrecastObjectTests : GameTest
 
         var precast = Find<PrecastObject>();
         var part = precast.PrecastObjectParts[0];
+        Assert.True(precast.PrecastObjectParts[7].gameObject.activeSelf);
         Assert.Equal("7/8", precast.PrecastObjectPartsFixedCountText.text);
         Drag(part, part.FinishPosition + new Vector3(30, 0, 0));
         Assert.Equal(part.StartPosition, part.transform.localPosition);

@@ -98,6 +98,7 @@ namespace MelsaVo
 
             RenderTexture.ReleaseTemporary(tempRenderTexture);
             camera.targetTexture = temp;
+            Destroy(fullImageTakenTexture);
         }
 
 
@@ -117,6 +118,7 @@ namespace MelsaVo
             fullImageTakenTexture.ReadPixels(rect, 0, 0);
 
             byte[] bytes = fullImageTakenTexture.EncodeToPNG();
+            Destroy(fullImageTakenTexture);
             // Writes under Assets/Resources by world and level number, so the path only exists in
             // the editor.
             File.WriteAllBytes(Application.dataPath + "/Resources/Level Preview/World " + finish.World.ToString() + "/Level " + finish.Level.ToString() + ".png", bytes);
