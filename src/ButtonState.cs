@@ -46,12 +46,12 @@ public class ButtonState : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     }
 
     /// <summary>
-    /// Each time the object is enabled the sprite is normal and hover is cleared; the pressed flag
-    /// keeps its value.
+    /// Each time the object is enabled the sprite is normal, or disabled for a disabled button, and
+    /// hover is cleared; the pressed flag keeps its value.
     /// </summary>
     private void OnEnable()
     {
-        ButtonImage.sprite = Normal;
+        ButtonImage.sprite = OnDisabled ? Disable : Normal;
         OnHover = false;
     }
 

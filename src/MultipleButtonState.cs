@@ -36,12 +36,16 @@ public class MultipleButtonState : MonoBehaviour, IPointerDownHandler, IPointerU
     }
 
     /// <summary>
-    /// Each enable resets every image to normal and clears hover; pressed is kept.
+    /// Each enable resets every image to normal, or to disabled for a disabled button, and clears
+    /// hover; pressed is kept.
     /// </summary>
     private void OnEnable()
     {
         for (int i = 0; i < DataButttonsState.Count; i++)
-            DataButttonsState[i].SetNormalState();
+            if (OnDisabled)
+                DataButttonsState[i].SetDisableState();
+            else
+                DataButttonsState[i].SetNormalState();
 
         OnHover = false;
     }

@@ -391,9 +391,7 @@ public class Options : MonoBehaviour
     {
         this.MusicSlider.value = PlayerController.Instance.CurrentPlayerData.MusicVolume * 10f;
         this.SoundSlider.value = PlayerController.Instance.CurrentPlayerData.SoundVolume * 10f;
-        // The toggle is always turned on, while the fullscreen state itself follows the saved
-        // value.
-        this.FullScreenToggle.isOn = true;
+        this.FullScreenToggle.isOn = PlayerController.Instance.CurrentPlayerData.IsFullscreen;
         this.GameCursorToggle.isOn = PlayerController.Instance.CurrentPlayerData.IsCustomCursor;
 
         this.MusicVolume = PlayerController.Instance.CurrentPlayerData.MusicVolume;
@@ -406,7 +404,8 @@ public class Options : MonoBehaviour
         switch (DifficultyMode)
         {
             default:
-                CasualModeToggle.isOn = false; AdvancedModeToggle.isOn = false;
+                // Both toggles go off without their handlers, which would turn each other on.
+                CasualModeToggle.SetIsOnWithoutNotify(false); AdvancedModeToggle.SetIsOnWithoutNotify(false);
                 DifficultyMode = Difficulty.None;
                 break;
             case Difficulty.Casual:

@@ -193,17 +193,19 @@ public class SplashScreenController : MonoBehaviour
 
 					splashScreenImages[i].sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0f, 0f), 10f);
 					splashScreenTransforms[i].sizeDelta = new Vector2(www.texture.width, www.texture.height);
+					www.Dispose();
 
 					count++;
 				}
 			}
 
+			// Without a numbered logo the splash screens keep their own images.
 			if (count > 0)
 			{
 				this.SplashScreenCount = count;
-
-				StartCoroutine(SetSplash(this.CurrentSplashScreen));
 			}
+
+			StartCoroutine(SetSplash(this.CurrentSplashScreen));
 		}
 
 
@@ -237,17 +239,19 @@ public class SplashScreenController : MonoBehaviour
 
 					splashScreenImages[i].sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0f, 0f), 10f);
 					splashScreenTransforms[i].sizeDelta = new Vector2(www.texture.width, www.texture.height);
+					www.Dispose();
 
 					count++;
 				}
 			}
 
+			// Without a numbered logo the splash screens keep their own images.
 			if (count > 0)
 			{
 				this.SplashScreenCount = count;
-
-				StartCoroutine(SetSplash(this.CurrentSplashScreen));
 			}
+
+			StartCoroutine(SetSplash(this.CurrentSplashScreen));
 		}
 		else
 		{

@@ -58,6 +58,7 @@ public class WallpaperController : MonoBehaviour
             key.SetValue(@"WallpaperStyle", 1.ToString());
             key.SetValue(@"TileWallpaper", 1.ToString());
         }
+        key.Dispose();
         // A failing native call is swallowed, so the player gets no error when the wallpaper does
         // not change.
         try

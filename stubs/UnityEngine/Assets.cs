@@ -143,7 +143,7 @@ namespace UnityEngine
     /// <summary>
     /// Loads a local file ("file://" address); done at once.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, System.IDisposable
     {
         private readonly string path;
         private Texture2D loaded;
@@ -153,6 +153,8 @@ namespace UnityEngine
         public override bool keepWaiting => false;
 
         public Texture2D texture => loaded ??= Texture2D.Decode(File.ReadAllBytes(path));
+
+        public void Dispose() => loaded = null;
     }
 
     public struct AnimatorStateInfo

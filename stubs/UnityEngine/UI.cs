@@ -75,6 +75,8 @@ namespace UnityEngine.UI
             get => value;
             set { if (this.value != value) { this.value = value; onValueChanged.Invoke(value); } }
         }
+
+        public void SetIsOnWithoutNotify(bool value) => this.value = value;
     }
 
     public class Slider : Selectable
