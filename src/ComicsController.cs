@@ -91,10 +91,10 @@ public class ComicsController : MonoBehaviour
     /// </summary>
     private void Create(GameObject prefab)
     {
-        GameObject temp = Instantiate(prefab);
-        temp.transform.SetParent(Parent.transform);
-        temp.transform.localScale = Vector3.one;
-        temp.transform.localPosition = Vector3.zero;
+        GameObject comics = Instantiate(prefab);
+        comics.transform.SetParent(Parent.transform);
+        comics.transform.localScale = Vector3.one;
+        comics.transform.localPosition = Vector3.zero;
     }
 
     /// <summary>

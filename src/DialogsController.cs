@@ -106,12 +106,12 @@ public class DialogsController : MonoBehaviour
             {
                 try
                 {
-                    AchievedObject temp = PlayerController.Instance.GetDialogsShowedStateWithId(DialogPages[i].Id);
+                    AchievedObject dialogState = PlayerController.Instance.GetDialogsShowedStateWithId(DialogPages[i].Id);
 
                     // Only the first unplayed autoplay page for this level is considered. If its
                     // open or passed requirement is not met, the loop breaks instead of trying
                     // later pages.
-                    if (levelEmerged == DialogPages[i].LevelIdToAvailable && !temp.Achieved)
+                    if (levelEmerged == DialogPages[i].LevelIdToAvailable && !dialogState.Achieved)
                     {
                         // && binds tighter than ||, so the test reads as (needs Passed and level
                         // passed) or (needs Open and level open).
@@ -146,7 +146,7 @@ public class DialogsController : MonoBehaviour
 
     public bool DialogIsActive()
     {
-        return CurrentPage != null ? true : false;
+        return CurrentPage != null;
     }
 
     public void SkipDialog()

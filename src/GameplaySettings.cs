@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The profile code above reads these counts through Game, and they size every new profile.
+/// PlayerController reads these counts through Game, and they size every new profile.
 /// </summary>
 [CreateAssetMenu(fileName = "GameplaySettings", menuName = "Settings")]
 public class GameplaySettings : ScriptableObject

@@ -15,12 +15,12 @@ public class LocalizationModule
 
     public void LocalizeText()
     {
-        string temp = Localizator.GetText(Key);
+        string newText = Localizator.GetText(Key);
         if (ToLowe)
-            temp = temp.ToUpper();
+            newText = newText.ToUpper();
 
         // The lookup still runs when no text field is assigned; only the assignment is skipped.
         if (LocalizableMeshText != null)
-            LocalizableMeshText.SetText(temp);
+            LocalizableMeshText.SetText(newText);
     }
 }

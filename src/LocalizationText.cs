@@ -18,11 +18,11 @@ public class LocalizationText : MonoBehaviour
 
     public void LocalizeText()
     {
-        string temp = Localizator.GetText(Key);
+        string newText = Localizator.GetText(Key);
         if (ToLowe)
-            temp = temp.ToUpper();
+            newText = newText.ToUpper();
 
         if (LocalizableText != null)
-            LocalizableText.text = temp;
+            LocalizableText.text = newText;
     }
 }

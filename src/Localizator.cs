@@ -35,8 +35,8 @@ public class Localizator
         }
         catch
         {
-            TextAsset doc1 = (TextAsset)Resources.Load("Localization/" + Game.Language + "/strings");
-            doc.LoadXml(doc1.text);
+            TextAsset stringsAsset = (TextAsset)Resources.Load("Localization/" + Game.Language + "/strings");
+            doc.LoadXml(stringsAsset.text);
         }
 
         nodes = doc.GetElementsByTagName("Row");

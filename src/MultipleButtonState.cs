@@ -154,23 +154,23 @@ public class MultipleButtonState : MonoBehaviour, IPointerDownHandler, IPointerU
     /// </summary>
     public IEnumerator Pulsate()
     {
-        bool temp = true;
+        bool growing = true;
 
         while (true)
         {
-            if (temp)
+            if (growing)
             {
                 if (gameObject.transform.localScale != new Vector3(1.1f, 1.1f, 1.1f))
                     gameObject.transform.localScale = Vector3.MoveTowards(gameObject.transform.localScale, new Vector3(1.1f, 1.1f, 1.1f), 0.01f);
                 else
-                    temp = false;
+                    growing = false;
             }
             else
             {
                 if (gameObject.transform.localScale != new Vector3(1, 1, 1))
                     gameObject.transform.localScale = Vector3.MoveTowards(gameObject.transform.localScale, new Vector3(1, 1, 1), 0.01f);
                 else
-                    temp = true;
+                    growing = true;
             }
 
             yield return null;

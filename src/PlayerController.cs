@@ -306,7 +306,7 @@ public partial class PlayerController : MonoBehaviour
                     }
                 }
 
-                newPlayerData.WorldsData.Add(new WorldData(j + 1, (j == 0 ? true : false), levelsData));
+                newPlayerData.WorldsData.Add(new WorldData(j + 1, j == 0, levelsData));
             }
             newPlayerData.MusicVolume = 0.5f;
             newPlayerData.SoundVolume = 0.5f;
@@ -390,7 +390,7 @@ public partial class PlayerController : MonoBehaviour
                     }
                 }
 
-                newPlayerData.WorldsData.Add(new WorldData(j + 1, (j == 0 ? true : false), levelsData));
+                newPlayerData.WorldsData.Add(new WorldData(j + 1, j == 0, levelsData));
             }
             newPlayerData.MusicVolume = 0.5f;
             newPlayerData.SoundVolume = 0.5f;

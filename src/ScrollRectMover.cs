@@ -31,8 +31,8 @@ public class ScrollRectMover : MonoBehaviour
     {
         // Content-space position of the target; the content moves by its negative y to bring the
         // target into view.
-        Vector2 temp = ScrollRect.content.transform.InverseTransformPoint(targetTransform.position);
-        ScrollRect.content.localPosition = new Vector2(0, Mathf.Clamp(-temp.y, -ScrollRectBaseLenght, ScrollRectBaseLenght));
+        Vector2 targetPosition = ScrollRect.content.transform.InverseTransformPoint(targetTransform.position);
+        ScrollRect.content.localPosition = new Vector2(0, Mathf.Clamp(-targetPosition.y, -ScrollRectBaseLenght, ScrollRectBaseLenght));
     }
 
     public void ScrollTo(Vector3 targetPosition)

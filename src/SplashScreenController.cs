@@ -171,18 +171,18 @@ public class SplashScreenController : MonoBehaviour
 			for (int i = 0; i < this.SplashScreenImages.Count; i++)
 			{
 				int j = i + 1;
-				string path = Application.dataPath + "/../logo/" + j + ".png";
-				string path2 = Application.dataPath + "/../logo/" + j + ".jpg";
+				string pngPath = Application.dataPath + "/../logo/" + j + ".png";
+				string jpgPath = Application.dataPath + "/../logo/" + j + ".jpg";
 
 				var _logoPath = "";
 
-				if (System.IO.File.Exists(path))
+				if (System.IO.File.Exists(pngPath))
 				{
-					_logoPath = path;
+					_logoPath = pngPath;
 				}
-				else if (System.IO.File.Exists(path2))
+				else if (System.IO.File.Exists(jpgPath))
 				{
-					_logoPath = path2;
+					_logoPath = jpgPath;
 				}
 
 				if (_logoPath != "")
@@ -217,18 +217,18 @@ public class SplashScreenController : MonoBehaviour
 			for (int i = 0; i < this.SplashScreenImages.Count; i++)
 			{
 				int j = i + 1;
-				string path = Application.dataPath + "/Resources/logo/" + j + ".png";
-				string path2 = Application.dataPath + "/Resources/logo/" + j + ".jpg";
+				string pngPath = Application.dataPath + "/Resources/logo/" + j + ".png";
+				string jpgPath = Application.dataPath + "/Resources/logo/" + j + ".jpg";
 
 				var _logoPath = "";
 
-				if (System.IO.File.Exists(path))
+				if (System.IO.File.Exists(pngPath))
 				{
-					_logoPath = path;
+					_logoPath = pngPath;
 				}
-				else if (System.IO.File.Exists(path2))
+				else if (System.IO.File.Exists(jpgPath))
 				{
-					_logoPath = path2;
+					_logoPath = jpgPath;
 				}
 
 				if (_logoPath != "")

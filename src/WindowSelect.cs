@@ -75,10 +75,10 @@ public class WindowSelect : MonoBehaviour
   /// </summary>
   public IEnumerator Pulsate()
   {
-    var temp = true;
+    var growing = true;
     while (true)
     {
-      if (temp)
+      if (growing)
       {
         if (!EqualsVector(gameObject.transform.localScale, ScaleFactor))
         {
@@ -86,7 +86,7 @@ public class WindowSelect : MonoBehaviour
         }
         else
         {
-          temp = false;
+          growing = false;
         }
       }
       else
@@ -97,7 +97,7 @@ public class WindowSelect : MonoBehaviour
         }
         else
         {
-          temp = true;
+          growing = true;
         }
       }
       yield return null;

@@ -52,9 +52,9 @@ public class WorldBackgroundController : MonoBehaviour
             return;
         }
 
-		int temp = pageNumber % backgroundsCount; 
+		int backgroundNumber = pageNumber % backgroundsCount; 
 
-        _targetImage.sprite = currentBackground.CurrentWorldBackgrounds[temp];
+        _targetImage.sprite = currentBackground.CurrentWorldBackgrounds[backgroundNumber];
 	}
 
     /// <summary>

@@ -93,16 +93,16 @@ public class WorldData
     /// </summary>
     public LevelData GetLastOpenLevelData()
     {
-        LevelData resut = null;
+        LevelData result = null;
 
         for (int i = 0; i < LevelsData.Count; i++)
         {
             if (LevelsData[i].IsOpen)
             {
-                resut = LevelsData[i];
+                result = LevelsData[i];
             }
         }
 
-        return resut;
+        return result;
     }
 }

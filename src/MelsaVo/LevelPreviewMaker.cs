@@ -41,7 +41,7 @@ namespace MelsaVo
         #endregion
 
         #region Temporary Variables
-        private RenderTexture temp;
+        private RenderTexture previousTargetTexture;
         #endregion
 
 
@@ -81,7 +81,7 @@ namespace MelsaVo
             // frame.
             yield return frameEnd;
             // Keeps the camera's own target so it can be restored after the temporary capture.
-            temp = camera.targetTexture;
+            previousTargetTexture = camera.targetTexture;
             camera.targetTexture = RenderTexture.GetTemporary((int)size.x, (int)size.y, 16);
 
             RenderTexture tempRenderTexture = camera.targetTexture;
@@ -97,7 +97,7 @@ namespace MelsaVo
             imagePreview.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(tempRenderTexture.width, tempRenderTexture.height);
 
             RenderTexture.ReleaseTemporary(tempRenderTexture);
-            camera.targetTexture = temp;
+            camera.targetTexture = previousTargetTexture;
             Destroy(fullImageTakenTexture);
         }
 
