@@ -109,7 +109,7 @@ public static class SceneBuilders
         var localization = Add<LocalizationController>("Localization");
         localization.LocalizationKeys.Add(new LocalizationModule
         {
-            Key = "title_play_txt", ToLowe = true, LocalizableMeshText = Add<TextMeshProUGUI>("Play Text", localization.transform)
+            Key = "title_play_txt", ToUpper = true, LocalizableMeshText = Add<TextMeshProUGUI>("Play Text", localization.transform)
         });
         Add<LocalizationText>("Options Text").Key = "title_options_txt";
         Add<Temp.LocalizationModule>("Exit Text").Key = "title_exit_txt";

@@ -11,12 +11,12 @@ public class LocalizationModule
 
     public string Key { get => key; set => key = value; }
     public TextMeshProUGUI LocalizableMeshText { get => localizableMeshText; set => localizableMeshText = value; }
-    public bool ToLowe { get => toLower; set => toLower = value; }
+    public bool ToUpper { get => toLower; set => toLower = value; }
 
     public void LocalizeText()
     {
         string newText = Localizator.GetText(Key);
-        if (ToLowe)
+        if (ToUpper)
             newText = newText.ToUpper();
 
         // The lookup still runs when no text field is assigned; only the assignment is skipped.

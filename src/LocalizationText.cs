@@ -9,7 +9,7 @@ public class LocalizationText : MonoBehaviour
 
     public string Key { get => key; set => key = value; }
     public Text LocalizableText { get => localizableText; set => localizableText = value; }
-    public bool ToLowe { get => toLower; set => toLower = value; }
+    public bool ToUpper { get => toLower; set => toLower = value; }
 
     private void Start()
     {
@@ -19,7 +19,7 @@ public class LocalizationText : MonoBehaviour
     public void LocalizeText()
     {
         string newText = Localizator.GetText(Key);
-        if (ToLowe)
+        if (ToUpper)
             newText = newText.ToUpper();
 
         if (LocalizableText != null)

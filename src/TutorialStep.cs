@@ -65,7 +65,7 @@ public class TutorialStep : MonoBehaviour
     public float MaxNoActionTime { get => maxNoActionTime; set => maxNoActionTime = value; }
     public float CurrentNoActionTime { get => currentNoActionTime; set => currentNoActionTime = value; }
     public List<Vector2> CellsToMonitor { get => cellsToMonitor; set => cellsToMonitor = value; }
-    public Animator Animators { get => animators; set => animators = value; }
+    public Animator Animator { get => animators; set => animators = value; }
     public UnityEvent Awaken { get => awaken; set => awaken = value; }
     private UnityEvent Starting { get => starting; set => starting = value; }
     private UnityEvent Updating { get => updating; set => updating = value; }
@@ -248,10 +248,10 @@ public class TutorialStep : MonoBehaviour
 
     public void RestartAnimation(string name)
     {
-        if (Animators != null)
+        if (Animator != null)
         {
             // Restarts the named state from time 0 on every layer.
-            Animators.Play(name, -1, 0f);
+            Animator.Play(name, -1, 0f);
         }
     }
 

@@ -17,7 +17,7 @@ namespace Temp
         /// <summary>
         /// When set, the text is made upper case, not lower.
         /// </summary>
-        public bool ToLowe { get => toLower; set => toLower = value; }
+        public bool ToUpper { get => toLower; set => toLower = value; }
 
         void Start()
         {
@@ -27,7 +27,7 @@ namespace Temp
         public void LocalizeText()
         {
             string newText = Localizator.GetText(Key);
-            if (ToLowe)
+            if (ToUpper)
             {
                 // The conversion is culture-sensitive.
                 newText = newText.ToUpper();
